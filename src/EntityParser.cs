@@ -5,7 +5,7 @@ namespace Elnovik.Mime {
     /// Splits an entity into a header block and a body at the first empty line; the constructor
     /// parses at once, so both parts are ready after construction.
     /// </summary>
-    class EntityParser {
+    public class EntityParser {
         public const byte LF = 0x0a;
         public const byte CR = 0x0d;
 

@@ -47,7 +47,7 @@ namespace Elnovik.Mime {
 
             int inputPos = dataBegin;
             int fieldNameStart = inputPos;
-            int fieldNameEnd = fieldNameStart;
+            int fieldNameEnd = dataEnd;
             while ( inputPos < dataEnd ) {
                 byte b = data[inputPos];
                 if ( b == ':' ) {
