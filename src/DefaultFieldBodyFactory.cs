@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Elnovik.Base;
 
 namespace Elnovik.Mime {
@@ -8,17 +10,17 @@ namespace Elnovik.Mime {
     /// </summary>
     public class DefaultFieldBodyFactory : FieldBodyFactory {
 
-        private static readonly ByteString[] sAddressFields = {
-            FieldName.From, FieldName.To, FieldName.Cc, FieldName.Bcc, FieldName.ReplyTo,
-            FieldName.Sender, FieldName.ResentFrom, FieldName.ResentTo, FieldName.ResentCc,
-            FieldName.ResentBcc, FieldName.ResentReplyTo, FieldName.ResentSender
-        };
+        private static readonly HashSet<string> sAddressFields = new HashSet<string>(
+            new ByteString[] {
+                FieldName.From, FieldName.To, FieldName.Cc, FieldName.Bcc, FieldName.ReplyTo,
+                FieldName.Sender, FieldName.ResentFrom, FieldName.ResentTo, FieldName.ResentCc,
+                FieldName.ResentBcc, FieldName.ResentReplyTo, FieldName.ResentSender
+            }.Select(name => name.ToString()),
+            StringComparer.OrdinalIgnoreCase);
 
         public override FieldBody CreateFieldBody(string fieldName, ByteString fieldBody) {
-            foreach ( ByteString name in sAddressFields ) {
-                if ( string.Equals(name.ToString(), fieldName, StringComparison.OrdinalIgnoreCase) ) {
-                    return new AddressList(fieldBody);
-                }
+            if ( sAddressFields.Contains(fieldName) ) {
+                return new AddressList(fieldBody);
             }
             return new FieldBody(fieldBody);
         }
