@@ -95,10 +95,10 @@ namespace Elnovik.Mime {
                   case 2:
                     // inputPos has passed both LFs; backing up one keeps the first LF inside the
                     // headers and puts the body right after the second.
-                    headersEnd = inputPos - 1 - inputEnd + inputEnd;
+                    headersEnd = inputPos - 1;
                     break;
                   case 3:
-                    headersEnd = inputPos - 1 - inputEnd + inputEnd;
+                    headersEnd = inputPos - 1;
                     // inputPos was left on the final LF of LF CR LF, so step past it before the
                     // body starts.
                     inputPos++;
@@ -108,11 +108,11 @@ namespace Elnovik.Mime {
             } while ( false );
 
             bodyPos = inputPos;
-            int bodyEnd = inputEnd - bodyPos;
+            int bodyLength = inputEnd - bodyPos;
 
 
             mHeaders = mString.Substring(headersPos, headersEnd);
-            mBody = mString.Substring(bodyPos, bodyEnd);
+            mBody = mString.Substring(bodyPos, bodyLength);
 
         }
     }
