@@ -65,10 +65,7 @@ namespace Elnovik.Mime {
             }
             fieldNameEnd++;
 
-            int substart = mString.Offset + ( fieldNameStart - dataBegin );
-            int sublength = fieldNameEnd - fieldNameStart;
-
-            mFieldName = System.Text.Encoding.ASCII.GetString(mString.Data, substart, sublength);
+            mFieldName = System.Text.Encoding.ASCII.GetString(data, fieldNameStart, fieldNameEnd - fieldNameStart);
 
             // Leading and trailing white space, including the closing line break, is trimmed from
             // the value before the factory sees it.
@@ -85,10 +82,9 @@ namespace Elnovik.Mime {
             // absolute position.
             ByteString value = mString.Substring(fieldBodyStart - dataBegin, fieldBodyEnd - fieldBodyStart);
 
-            FieldBodyFactory factory = FieldBodyFactory;
             // The factory picks the body type by field name, so the body must be parsed only after
             // it is created and parented.
-            mFieldBody = factory.CreateFieldBody(mFieldName, value);
+            mFieldBody = FieldBodyFactory.CreateFieldBody(mFieldName, value);
             mFieldBody.Parent = this;
             mFieldBody.Parse();
         }
@@ -100,8 +96,7 @@ namespace Elnovik.Mime {
         public override void Assemble() {
             if ( Modified ) {
                 // Reading the property makes sure a body exists even if none was parsed or set.
-                FieldBody c = FieldBody;
-                mFieldBody.Assemble();
+                FieldBody.Assemble();
                 ByteStringBuilder b = new ByteStringBuilder();
                 b.Append(mFieldName);
                 b.Append(": ");
@@ -127,8 +122,7 @@ namespace Elnovik.Mime {
         public FieldBody FieldBody {
             get {
                 if ( mFieldBody == null ) {
-                    FieldBodyFactory factory = FieldBodyFactory;
-                    mFieldBody = factory.CreateFieldBody(mFieldName, ByteString.Empty);
+                    mFieldBody = FieldBodyFactory.CreateFieldBody(mFieldName, ByteString.Empty);
                     mFieldBody.Parent = this;
                 }
                 return mFieldBody;
